@@ -1,0 +1,10 @@
+/// <summary>
+/// Four unsigned 32-bit fields grouped as one value.
+/// </summary>
+internal struct ABCDStruct
+{
+    public uint A;
+    public uint B;
+    public uint C;
+    public uint D;
+}

@@ -1,0 +1,30 @@
+using System;
+using UnityEngine;
+
+public class CookieInScript : MonoBehaviour
+{
+    CookieOutScript coScript;
+
+    void Start()
+    {
+        coScript = transform.parent.GetComponentInChildren<CookieOutScript>();
+    }
+
+    /// <summary>
+    /// Any collider entering is recorded; only one tagged Cat eats, destroying the cookie and so
+    /// triggering the fight tally.
+    /// </summary>
+    void OnTriggerEnter2D(Collider2D otherCollider)
+    {
+        if (!coScript.catList.Contains(otherCollider.gameObject))
+        {
+            coScript.catList.Add(otherCollider.gameObject);
+        }
+
+        if (otherCollider.gameObject.tag == "Cat")
+        {
+            otherCollider.gameObject.GetComponent<CatMovingForCookie>().EatCookie();
+            Destroy(transform.parent.gameObject);
+        }
+    }
+}
