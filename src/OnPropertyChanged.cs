@@ -9,6 +9,9 @@ public class OnPropertyChanged : MonoBehaviour
 
     public static void MusicPropChange(int value)
     {
+        // Stored first, so MusicSingleton.Awake reads the setting at the next start.
+        PlayerPrefs.SetInt("Music", value);
+        PlayerPrefs.Save();
         // Throws when nothing has subscribed.
         OnMusicPropertyChanged(value);
     }
