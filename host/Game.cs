@@ -2,6 +2,7 @@
 // Unity would load, with blank placeholder art, sounds and skins, and runs frames on commands
 // read one a line: tap X Y, back, wait S, look, focus, close, music on|off, reset, quit.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -33,8 +34,8 @@ public static class Game
         Screen.height = 800;
         Resources.assets["GUISkin"] = new GUISkin();
         Engine.scenes.Clear();
-        Engine.scenes.Add(new System.Collections.Generic.KeyValuePair<string, Action>("MainLevel", MainLevel));
-        Engine.scenes.Add(new System.Collections.Generic.KeyValuePair<string, Action>("tutorial", Tutorial));
+        Engine.scenes.Add(new KeyValuePair<string, Action>("MainLevel", MainLevel));
+        Engine.scenes.Add(new KeyValuePair<string, Action>("tutorial", Tutorial));
         Engine.Load("MainLevel");
         Engine.Frame();
         Engine.Broadcast("OnApplicationFocus", false, true);

@@ -242,6 +242,16 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void TapRouting_ButtonsAnswerBeforeTheFieldWhileAnAdIsOpen()
+    {
+        Launch();
+        Run("wait 5");
+        Assert.DoesNotContain("cookie drop", TapAt(0, 0));
+        Assert.Contains("Chartboost more apps shown at Default", Run("tap 30 30"));
+        Assert.Contains("GA event: Settings was opened", Run("tap 450 30"));
+    }
+
+    [Fact]
     public void J10_MoreGamesShowsOnceCachedAndOpensThePage()
     {
         Game.Launch(prefs);
