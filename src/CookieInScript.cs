@@ -11,12 +11,12 @@ public class CookieInScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Any collider entering is recorded; only one tagged Cat eats, destroying the cookie and so
-    /// triggering the fight tally.
+    /// Only a collider tagged Cat is recorded, and it eats, destroying the cookie and so triggering
+    /// the fight tally.
     /// </summary>
     void OnTriggerEnter2D(Collider2D otherCollider)
     {
-        if (!coScript.catList.Contains(otherCollider.gameObject))
+        if (otherCollider.gameObject.tag == "Cat" && !coScript.catList.Contains(otherCollider.gameObject))
         {
             coScript.catList.Add(otherCollider.gameObject);
         }

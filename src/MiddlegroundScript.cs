@@ -238,7 +238,7 @@ public class MiddlegroundScript : MonoBehaviour
             {
                 // Overflow carries into the next level; 60 XP at level 1 (cap 50) leaves 10 at
                 // level 2.
-                curExp = curExp % MaxXPForLevel(level);
+                curExp = curExp - MaxXPForLevel(level);
 
                 level++;
                 SpawnSplash();

@@ -12,7 +12,6 @@ public class OnPropertyChanged : MonoBehaviour
         // Stored first, so MusicSingleton.Awake reads the setting at the next start.
         PlayerPrefs.SetInt("Music", value);
         PlayerPrefs.Save();
-        // Throws when nothing has subscribed.
-        OnMusicPropertyChanged(value);
+        if (OnMusicPropertyChanged != null) OnMusicPropertyChanged(value);
     }
 }

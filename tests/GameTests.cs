@@ -165,6 +165,16 @@ public class GameTests : IDisposable
         Assert.Contains(" 20/50 | ", Screen(output));
         Assert.Contains("| +20 | +20", Screen(output));
         Assert.All(cats, cat => Assert.True(cat == null));
+
+        // A cat still spawning under a cookie has no part in the meal of the cat that comes to it.
+        Run("wait 0.03");
+        GameObject spawning = GameObject.FindGameObjectsWithTag("CatSpawning")[0];
+        spawning.transform.position = new Vector2(-1, -2);
+        GameObject.FindGameObjectsWithTag("Cat")[0].transform.position = new Vector2(-2.5f, -2);
+        output = TapAt(-1, -2) + Run("wait 0.7");
+        Assert.Contains("PlayClipAtPoint cat 1 eats", output);
+        Assert.DoesNotContain("fight", output);
+        Assert.True(spawning != null);
     }
 
     [Fact]
