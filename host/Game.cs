@@ -19,9 +19,8 @@ public static class Game
     {
         realTime = true;
         Console.Write(Launch(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".cat-game-prefs")));
-        string line, output;
-        while ((line = Console.ReadLine()) != null && (output = Command(line)) != null) Console.Write(output);
-        PlayerPrefs.Save();
+        string output;
+        while ((output = Command(Console.ReadLine() ?? "quit")) != null) Console.Write(output);
     }
 
     /// <summary>Starts the game as a phone would: MainLevel loaded, its first frame run, then focus.</summary>
