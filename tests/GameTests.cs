@@ -66,7 +66,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J1_FirstLaunchGoesThroughTheTutorialOnce()
+    public void FirstLaunchGoesThroughTheTutorialOnce()
     {
         Game.Launch(prefs);
         Assert.NotNull(Find("Scroll"));
@@ -77,7 +77,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J2_TutorialScrollFitsTheStageAndTurnsItsPages()
+    public void TutorialScrollFitsTheStageAndTurnsItsPages()
     {
         Game.Launch(prefs);
         GameObject scroll = Find("Scroll");
@@ -90,7 +90,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J3_TapDropsACookieUntilTheStockRunsOut()
+    public void TapDropsACookieUntilTheStockRunsOut()
     {
         Launch();
         string output = TapAt(1, 2);
@@ -107,7 +107,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J4_ACookieComesBackEveryTenSeconds()
+    public void ACookieComesBackEveryTenSeconds()
     {
         Launch();
         Run("tap 240 600", "tap 240 600");
@@ -131,7 +131,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J5_TheSpawnerKeepsFiveCatsOfTheLevelWalkingInTheStage()
+    public void TheSpawnerKeepsFiveCatsOfTheLevelWalkingInTheStage()
     {
         Launch(("Level", 3));
         Assert.Equal(6.667f, Camera.main.orthographicSize, 3);
@@ -148,7 +148,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J6_ALoneCatEatsTheNearestCookieAndCatsTogetherFight()
+    public void ALoneCatEatsTheNearestCookieAndCatsTogetherFight()
     {
         Launch();
         GameObject[] cats = PlaceCats(new Vector2(-3, 0));
@@ -188,7 +188,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J7_XpCarriesIntoTheNextLevelAndStopsAtTheTop()
+    public void XpCarriesIntoTheNextLevelAndStopsAtTheTop()
     {
         Launch();
         Field.AddXP(60);
@@ -206,7 +206,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J8_TheSettingsButtonAndTheBackKeyOpenAndCloseTheMenu()
+    public void TheSettingsButtonAndTheBackKeyOpenAndCloseTheMenu()
     {
         Launch();
         GameObject canvas = Find("SettingsCanvas");
@@ -225,7 +225,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J9_AnInterstitialFollowsTheNoticeAndBlocksTheFieldUntilClosed()
+    public void AnInterstitialFollowsTheNoticeAndBlocksTheFieldUntilClosed()
     {
         Launch();
         Assert.Contains("Soon ad will be shown...", Screen(Run("wait 0.03")));
@@ -262,7 +262,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J10_MoreGamesShowsOnceCachedAndOpensThePage()
+    public void MoreGamesShowsOnceCachedAndOpensThePage()
     {
         Game.Launch(prefs);
         Run("tap 240 400", "wait 0.1", "tap 240 400", "wait 0.1");
@@ -279,7 +279,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J11_OneMusicPlayerAndItsSettingOutlastsARestart()
+    public void OneMusicPlayerAndItsSettingOutlastsARestart()
     {
         string output = Game.Launch(prefs) + Run("tap 240 400", "wait 0.1", "tap 240 400");
         Assert.EndsWith("Play main theme", output.Split('\n').Last(l => l.StartsWith("Play")));
@@ -290,7 +290,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void J12_ResetStartsOverWithTheTutorial()
+    public void ResetStartsOverWithTheTutorial()
     {
         Launch(("Level", 3), ("CurXP", 500), ("CurCookies", 4));
         Run("back", "reset");
