@@ -40,10 +40,10 @@ public class AllAdScript : MonoBehaviour {
 		if(status){
 		    // FileTime ticks are 100 ns, so dividing by 10000000 gives whole seconds; the division
 		    // is on longs, so the fraction is dropped before the double.
-		    double tmp = (DateTime.Now.ToFileTime() - long.Parse(PlayerPrefs.GetString("LastAd", DateTime.Now.ToFileTime().ToString()))) / 10000000;
+		    double secondsSinceLastAd = (DateTime.Now.ToFileTime() - long.Parse(PlayerPrefs.GetString("LastAd", DateTime.Now.ToFileTime().ToString()))) / 10000000;
 		    // Only more than two minutes since the last shown ad starts a new attempt; hasShowed
 		    // is reset here and nowhere else.
-		    if(tmp > 120){
+		    if(secondsSinceLastAd > 120){
 				hasShowed = false;
 				AndroidLog.Log("Chartboost load begins");
 				Chartboost.cacheMoreApps(CBLocation.Default);

@@ -21,8 +21,8 @@ public class CookieBarScript : MonoBehaviour {
 	private Rect countRect;
 	private Rect timeRect;
 		
-	private GUIStyle styleOfText1;
-	private GUIStyle styleOfText2;
+	private GUIStyle styleOfTimeText;
+	private GUIStyle styleOfCountText;
 	private GUISkin skin;
 	
 	private AudioSource addCookieSound;
@@ -69,23 +69,23 @@ public class CookieBarScript : MonoBehaviour {
 		             			frameMarginLeft + frameWidth,
 		             			frameMarginTop + frameHeight + textMargin + frameHeight);
 		
-		styleOfText1 = new GUIStyle();
-		styleOfText1.normal.textColor = Color.black;
-		styleOfText1.alignment = TextAnchor.UpperCenter;
+		styleOfTimeText = new GUIStyle();
+		styleOfTimeText.normal.textColor = Color.black;
+		styleOfTimeText.alignment = TextAnchor.UpperCenter;
 		
-		styleOfText2 = new GUIStyle(styleOfText1);
-		styleOfText2.alignment = TextAnchor.UpperCenter;
+		styleOfCountText = new GUIStyle(styleOfTimeText);
+		styleOfCountText.alignment = TextAnchor.UpperCenter;
 
-		styleOfText1.fontSize = Screen.width/15;
-		styleOfText2.fontSize = Screen.width/15;
+		styleOfTimeText.fontSize = Screen.width/15;
+		styleOfCountText.fontSize = Screen.width/15;
 		
 		skin = Resources.Load("GUISkin") as GUISkin;
 		
 		// Expects at least two AudioSources on this object: the first for adding a cookie, the
 		// second for not having enough.
-		AudioSource[] tmp = GetComponents<AudioSource>();
-		addCookieSound = tmp[0];
-		notEnoughCookieSound = tmp[1];
+		AudioSource[] audioSources = GetComponents<AudioSource>();
+		addCookieSound = audioSources[0];
+		notEnoughCookieSound = audioSources[1];
 	}
 		
 	void OnGUI () {
@@ -98,19 +98,19 @@ public class CookieBarScript : MonoBehaviour {
 		GUI.EndGroup();
 		
 		// Zero or fewer cookies turn the count red as a warning.
-		if(curCookies <= 0) styleOfText2.normal.textColor = Color.red;
-		else styleOfText2.normal.textColor = Color.black;
+		if(curCookies <= 0) styleOfCountText.normal.textColor = Color.red;
+		else styleOfCountText.normal.textColor = Color.black;
 		
 		GUI.BeginGroup(countRect);
 		GUI.Box(new Rect(0, 0,
 		                 textCountFrameWidth,
-		                 frameHeight), curCookies + " / " + maxCookies, styleOfText2);
+		                 frameHeight), curCookies + " / " + maxCookies, styleOfCountText);
 		GUI.EndGroup();
 		
 		GUI.BeginGroup(timeRect);
 		GUI.Box(new Rect(0, 0,
 		                 frameWidth,
-		                 frameHeight), "" + curSeconds, styleOfText1);
+		                 frameHeight), "" + curSeconds, styleOfTimeText);
 		GUI.EndGroup();
 		
 	}

@@ -17,8 +17,8 @@ public class ExpierenceScript : MonoBehaviour
 	private float percentage;
 	private int curPoints;
 	private int maxPoints;
-	private Rect groupRect;
-	private Rect groupRect2;
+	private Rect foregroundGroupRect;
+	private Rect frameGroupRect;
 	private Rect textGroupRect;
 	private GUIStyle styleOfText;
 
@@ -37,8 +37,8 @@ public class ExpierenceScript : MonoBehaviour
 		frameMarginTop = Screen.height / 20;
 		frameMarginLeft = Screen.height / 20;
 			
-		groupRect = new Rect (frameMarginLeft, frameMarginTop, frameMarginLeft + frameWidth, frameMarginTop + frameHeight);
-		groupRect2 = new Rect (frameMarginLeft, frameMarginTop, frameMarginLeft + frameWidth, frameMarginTop + frameHeight);;
+		foregroundGroupRect = new Rect (frameMarginLeft, frameMarginTop, frameMarginLeft + frameWidth, frameMarginTop + frameHeight);
+		frameGroupRect = new Rect (frameMarginLeft, frameMarginTop, frameMarginLeft + frameWidth, frameMarginTop + frameHeight);;
 		
 		textFrameWidth = Screen.width / 2;
 		float fontMargin = Screen.width / 20;
@@ -77,16 +77,16 @@ public class ExpierenceScript : MonoBehaviour
 		GUI.skin = skin;
 
 		// Indicator bar
-		groupRect.width = percentage * frameWidth;
+		foregroundGroupRect.width = percentage * frameWidth;
 	
 		// The group clips the full-width fill, so the bar is cropped rather than squashed. With
 		// percentage 0.5 and frameWidth 300, 150 px show.
-		GUI.BeginGroup(groupRect);
+		GUI.BeginGroup(foregroundGroupRect);
 		GUI.DrawTextureWithTexCoords(new Rect(0, 0, frameWidth, frameHeight), atlasForeground, foregroundPosition);
 		GUI.EndGroup();
 
 		// The frame is drawn after the fill so it sits on top.
-		GUI.BeginGroup(groupRect2);
+		GUI.BeginGroup(frameGroupRect);
 		GUI.DrawTextureWithTexCoords(new Rect(0, 0, frameWidth, frameHeight), atlasFrame, framePosition);
 		GUI.EndGroup();
 

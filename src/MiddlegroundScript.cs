@@ -69,14 +69,14 @@ public class MiddlegroundScript : MonoBehaviour
 
         // FileTime ticks are 100 ns, so /10000000 gives seconds and /10 gives cookies earned; e.g.
         // 95 s offline gives 9 cookies.
-        int secondsPassed = (int) ((DateTime.Now.ToFileTime() - lastCookie.ToFileTime()) / 10000000 / DELAY_COOKIE_SECONDS);
-        if (currentCookies + secondsPassed > MAX_COOKIES)
+        int cookiesEarned = (int) ((DateTime.Now.ToFileTime() - lastCookie.ToFileTime()) / 10000000 / DELAY_COOKIE_SECONDS);
+        if (currentCookies + cookiesEarned > MAX_COOKIES)
         {
             currentCookies = MAX_COOKIES;
         }
-        else if (secondsPassed > 0)
+        else if (cookiesEarned > 0)
         {
-            currentCookies += secondsPassed;
+            currentCookies += cookiesEarned;
         }
         // Moves lastCookie back by the leftover seconds so a partial interval is kept; 95 s leaves
         // 5 s credited.
@@ -211,8 +211,8 @@ public class MiddlegroundScript : MonoBehaviour
             {
                 // Overdue time is divided by MAX_COOKIES rather than the delay; with both equal to
                 // 10, 25 s late gives 2+1 cookies.
-                int i = -(int)cookieTime / MAX_COOKIES; 
-                currentCookies += i+1;
+                int overdueCookies = -(int)cookieTime / MAX_COOKIES; 
+                currentCookies += overdueCookies+1;
                 if(currentCookies > MAX_COOKIES) currentCookies = MAX_COOKIES;
                 cookieBarScript.SetCookies(currentCookies, MAX_COOKIES);
                 PlayerPrefs.SetInt("CurCookies", currentCookies);

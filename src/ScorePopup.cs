@@ -4,7 +4,7 @@ public class ScorePopup : MonoBehaviour
 {
     bool isRunning;
     int score;
-    float targY, GetHitEffect;
+    float targY, hitEffect;
     Vector3 screenPos;
 
     public GUISkin PointSkin, PointSkinShadow;
@@ -16,7 +16,7 @@ public class ScorePopup : MonoBehaviour
         // coordinates start at the top.
         screenPos = Camera.main.camera.WorldToScreenPoint(transform.position);
         targY = Screen.height - screenPos.y;
-        GetHitEffect = 0;
+        hitEffect = 0;
 
 
 		PointSkin.label.fontSize = Screen.width / 7;
@@ -34,10 +34,10 @@ public class ScorePopup : MonoBehaviour
         if (isRunning)
         {
             // OnGUI can run more than once per frame, so this may climb faster than 30 per second.
-            GetHitEffect += Time.deltaTime * 30;
+            hitEffect += Time.deltaTime * 30;
             // Alpha stays at or above 1 until the counter reaches 50, then fades out over the next
             // 7.
-            GUI.color = new Color(1, 1, 1, 1 - (GetHitEffect - 50) / 7);
+            GUI.color = new Color(1, 1, 1, 1 - (hitEffect - 50) / 7);
             GUI.skin = PointSkinShadow;
             GUI.Label(new Rect(screenPos.x + 8, targY - 2, Screen.height / 2, Screen.width), "+" + score);
             GUI.skin = PointSkin;
@@ -46,7 +46,7 @@ public class ScorePopup : MonoBehaviour
         }
         // The counter only grows while running, so this fires only after RunAnimation, once alpha
         // reaches 0.
-        if ((GetHitEffect - 50) / 7 >= 1)
+        if ((hitEffect - 50) / 7 >= 1)
         {
             Destroy(gameObject);
         }
