@@ -109,11 +109,9 @@ public class AllAdScript : MonoBehaviour {
 	/// platform.
 	/// </summary>
 	void didFailToLoadInterstitial(CBLocation location, CBImpressionError error) {
-		string adUnitId = null;
-		adUnitId = AndroidAdmobId;
 		AndroidLog.Log("Admob load begins " + AndroidAdmobId);
 		
-		interstitial = new InterstitialAd(adUnitId);
+		interstitial = new InterstitialAd(AndroidAdmobId);
    		AdRequest request = new AdRequest.Builder()
     		.AddTestDevice(AdRequest.TestDeviceSimulator)
     		.AddTestDevice("A4DAB3D61053D7614266E8CE3879FAB2")

@@ -21,7 +21,7 @@ public class CameraPosition : MonoBehaviour
         // Target aspect is 0.8; on a narrower screen the multiplier exceeds 1, e.g. ratio 0.5
         // gives 1.6.
         definedAspect = 0.8f;
-        aspectRatio = (float)Screen.width / (float)Screen.height;
+        aspectRatio = (float)Screen.width / Screen.height;
         multiplyer = 1 / aspectRatio * definedAspect;
         stageDimensions = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width, Screen.height));
         stageDimensions *= multiplyer;

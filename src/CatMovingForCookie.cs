@@ -82,8 +82,7 @@ public class CatMovingForCookie : MonoBehaviour
                 // picked only then.
                 if (positionTarget == Vector2.zero)
                 {
-                    Vector2 point = new Vector2(UnityEngine.Random.Range(-_cameraPosition.stageDimensions.x, _cameraPosition.stageDimensions.x), UnityEngine.Random.Range(-_cameraPosition.stageDimensions.y, _cameraPosition.stageDimensions.y));
-                    positionTarget = point;
+                    positionTarget = new Vector2(UnityEngine.Random.Range(-_cameraPosition.stageDimensions.x, _cameraPosition.stageDimensions.x), UnityEngine.Random.Range(-_cameraPosition.stageDimensions.y, _cameraPosition.stageDimensions.y));
                 }
                 // A target already under the cat is dropped, so this cycle moves toward the origin
                 // instead.

@@ -38,7 +38,7 @@ public class ExpierenceScript : MonoBehaviour
 		frameMarginLeft = Screen.height / 20;
 			
 		foregroundGroupRect = new Rect (frameMarginLeft, frameMarginTop, frameMarginLeft + frameWidth, frameMarginTop + frameHeight);
-		frameGroupRect = new Rect (frameMarginLeft, frameMarginTop, frameMarginLeft + frameWidth, frameMarginTop + frameHeight);;
+		frameGroupRect = new Rect (frameMarginLeft, frameMarginTop, frameMarginLeft + frameWidth, frameMarginTop + frameHeight);
 		
 		textFrameWidth = Screen.width / 2;
 		float fontMargin = Screen.width / 20;

@@ -1,4 +1,3 @@
-using System.CodeDom;
 using UnityEngine;
 
 public class HardwareButtonsScriptLevel : MonoBehaviour

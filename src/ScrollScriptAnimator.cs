@@ -32,7 +32,7 @@ public class ScrollScriptAnimator : MonoBehaviour {
 		if (Input.GetMouseButtonDown(0))
 		{
 			// The collider is in world space, so the tap is converted first.
-			Vector2 pos = (Vector2)(Camera.main.ScreenToWorldPoint(Input.mousePosition));
+			Vector2 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		    
 			if(collider2D.OverlapPoint(pos)) 
 			{
