@@ -38,9 +38,9 @@ public class AllAdScript : MonoBehaviour {
 				
 	void OnApplicationFocus (bool status) {
 		if(status){
-		    // FileTime ticks are 100 ns, so dividing by 10000000 gives whole seconds; the division
+		    // FileTime ticks are 100 ns, so dividing by TicksPerSecond gives whole seconds; the division
 		    // is on longs, so the fraction is dropped before the double.
-		    double secondsSinceLastAd = (DateTime.Now.ToFileTime() - long.Parse(PlayerPrefs.GetString("LastAd", DateTime.Now.ToFileTime().ToString()))) / 10000000;
+		    double secondsSinceLastAd = (DateTime.Now.ToFileTime() - long.Parse(PlayerPrefs.GetString("LastAd", DateTime.Now.ToFileTime().ToString()))) / TimeSpan.TicksPerSecond;
 		    // Only more than two minutes since the last shown ad starts a new attempt; hasShowed
 		    // is reset here and nowhere else.
 		    if(secondsSinceLastAd > 120){

@@ -67,9 +67,9 @@ public class MiddlegroundScript : MonoBehaviour
         // Without a saved time, now is used, so no offline cookies are granted.
         lastCookie = DateTime.FromFileTime(Int64.Parse(PlayerPrefs.GetString("LastCookie", DateTime.Now.ToFileTime().ToString())));
 
-        // FileTime ticks are 100 ns, so /10000000 gives seconds and /10 gives cookies earned; e.g.
-        // 95 s offline gives 9 cookies.
-        int cookiesEarned = (int) ((DateTime.Now.ToFileTime() - lastCookie.ToFileTime()) / 10000000 / DELAY_COOKIE_SECONDS);
+        // FileTime ticks are 100 ns, so /TicksPerSecond gives seconds and /10 gives cookies earned;
+        // e.g. 95 s offline gives 9 cookies.
+        int cookiesEarned = (int) ((DateTime.Now.ToFileTime() - lastCookie.ToFileTime()) / TimeSpan.TicksPerSecond / DELAY_COOKIE_SECONDS);
         if (currentCookies + cookiesEarned > MAX_COOKIES)
         {
             currentCookies = MAX_COOKIES;
@@ -80,7 +80,7 @@ public class MiddlegroundScript : MonoBehaviour
         }
         // Moves lastCookie back by the leftover seconds so a partial interval is kept; 95 s leaves
         // 5 s credited.
-        lastCookie = DateTime.Now.AddSeconds(-(DateTime.Now.ToFileTime() - lastCookie.ToFileTime())/10000000 % DELAY_COOKIE_SECONDS);
+        lastCookie = DateTime.Now.AddSeconds(-(DateTime.Now.ToFileTime() - lastCookie.ToFileTime())/TimeSpan.TicksPerSecond % DELAY_COOKIE_SECONDS);
         PlayerPrefs.SetString("LastCookie", lastCookie.ToFileTime().ToString());
 
         PlayerPrefs.Save();
@@ -202,7 +202,7 @@ public class MiddlegroundScript : MonoBehaviour
     void Update()
     {
         // Seconds left until the next cookie; negative once overdue.
-        Int64 cookieTime = DELAY_COOKIE_SECONDS - ((DateTime.Now.ToFileTime() - lastCookie.ToFileTime()) / 10000000);
+        Int64 cookieTime = DELAY_COOKIE_SECONDS - ((DateTime.Now.ToFileTime() - lastCookie.ToFileTime()) / TimeSpan.TicksPerSecond);
         cookieBarScript.SetSeconds((int)(cookieTime));
 
         if (cookieTime <= 0)
