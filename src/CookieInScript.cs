@@ -16,13 +16,12 @@ public class CookieInScript : MonoBehaviour
     /// </summary>
     void OnTriggerEnter2D(Collider2D otherCollider)
     {
-        if (otherCollider.gameObject.tag == "Cat" && !coScript.catList.Contains(otherCollider.gameObject))
-        {
-            coScript.catList.Add(otherCollider.gameObject);
-        }
-
         if (otherCollider.gameObject.tag == "Cat")
         {
+            if (!coScript.catList.Contains(otherCollider.gameObject))
+            {
+                coScript.catList.Add(otherCollider.gameObject);
+            }
             otherCollider.gameObject.GetComponent<CatMovingForCookie>().EatCookie();
             Destroy(transform.parent.gameObject);
         }
